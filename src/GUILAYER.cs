@@ -1,0 +1,6 @@
+enum GUILAYER {
+	BACKGROUND,
+	DEFAULT,
+	BUTTON,
+	FADE
+}
