@@ -1,6 +1,6 @@
 /*
- * Draws a "retry" button to the right of centre that starts a half-second fade to black with no
- * callback.
+ * Draws a "retry" button to the right of centre that starts a half-second fade to black, then loads the
+ * main scene again.
  */
 using UnityEngine;
 
@@ -22,7 +22,12 @@ public class ButtonRetry : MonoBehaviour
 	void OnGUI()
 	{
 		if(GUI.Button(new Rect(_posX, _posY ,_width, _height),"retry",_style)){
-			Singleton<Fade>.instance.FadeOut(0.5f, null);
+			Singleton<Fade>.instance.FadeOut(0.5f, gameObject);
 		}
+	}
+
+	void FadeOutComplete()
+	{
+		Application.LoadLevel("main");
 	}
 }

@@ -102,8 +102,8 @@ public class Fade : Singleton<Fade>
 		}
 		else
 		{
-			// Sends FadeOutComplete to callbackObj on completion; the retry button passes null, so
-			// nothing follows its fade.
+			// Sends FadeOutComplete to callbackObj on completion; the retry button passes itself and
+			// loads the main scene there.
 			iTween.FadeTo( _fadeObj, iTween.Hash( "alpha", 1,
 			                                     "time", speed, 
 			                                     "oncomplete", "FadeOutComplete", 

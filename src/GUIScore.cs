@@ -51,7 +51,6 @@ public class GUIScore : GUISkinBase {
 		_rectButtonRetry.x = (_rectScreen.width  - _rectButtonRetry.width)  / 2;
 		_rectButtonTitle.x = (_rectScreen.width  - _rectButtonTitle.width)  / 2;
 		
-		_isHiscore = false;
 		Texture tex = _isHiscore ? _texHiScore : _texScore;
 		_rectScoreTex = new Rect((_rectScreen.width - tex.width) / 2, 0, tex.width, tex.height);
 	}

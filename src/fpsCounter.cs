@@ -21,6 +21,6 @@ public class fpsCounter : MonoBehaviour {
 			oldTime = Time.realtimeSinceStartup;
 			frame = 0;
 		}
-		guiText.text = "\r\n" + GameControllerBase.gameSpeed.ToString();
+		guiText.text = frameRate.ToString() + "\r\n" + GameControllerBase.gameSpeed.ToString();
 	}
 }
