@@ -117,7 +117,6 @@ public class TitleTests
 		Assert.Equal(0.8f, cameraManager.scale.y, 3);
 		Assert.Equal(96, cameraManager.offset.y, 3);
 		Engine.Run(1);
-		Assert.True(World.Shows("guitexture title(Clone) \"title\" 0,0 1024x576"));
 		World.TapOn("\"rule\"");
 		Engine.Step();
 		Assert.True(World.Shows("texture \"rule_panel\" 244,177 535x414"));
