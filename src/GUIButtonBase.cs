@@ -74,7 +74,7 @@ public class GUIButtonBase : MonoBehaviour
 				Vector2 pos = touch.position;
 				pos.x -= cameraManager.offset.x;
 				pos.y -= cameraManager.offset.y;
-				if (guiTexture.HitTest(touch.position)){
+				if (guiTexture.HitTest(pos)){
 					_state = STATE.DOWN;
 					if(_se){
 						AudioSource.PlayClipAtPoint(_se, transform.position);

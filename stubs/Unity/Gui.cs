@@ -1,5 +1,5 @@
 // Stand-in for the game engine's GUI (namespace UnityEngine): the immediate-mode GUI with its skin, styles and matrix,
-// and the screen-space GUITexture and GUIText. Nothing is rendered: what each frame draws is kept for the screen
+// and the GUITexture and GUIText. Nothing is rendered: what each frame draws is kept for the screen
 // listing, and a tap reaches a button through its rectangle. A plain stand-in of a host program.
 using System;
 
@@ -89,10 +89,19 @@ namespace UnityEngine
 		public Color color = new Color(0.5f, 0.5f, 0.5f, 0.5f);
 		public Rect pixelInset;
 
-		Rect rect => new Rect(transform.position.x * Screen.width + pixelInset.x, transform.position.y * Screen.height + pixelInset.y, pixelInset.width, pixelInset.height);
+		// It sits in the main camera's viewport; HitTest takes a point measured from the viewport's corner.
+		static Rect view
+		{
+			get
+			{
+				Rect c = Camera.main ? Camera.main.rect : new Rect(0, 0, 1, 1);
+				return new Rect(c.x * Screen.width, c.y * Screen.height, c.width * Screen.width, c.height * Screen.height);
+			}
+		}
+		Rect rect => new Rect(transform.position.x * view.width + pixelInset.x, transform.position.y * view.height + pixelInset.y, pixelInset.width, pixelInset.height);
 
 		public bool HitTest(Vector3 screenPosition) => rect.Contains(screenPosition);
-		internal override string Describe() => $"guitexture {gameObject.name} \"{texture?.name}\" {rect} alpha {color.a:0.##}";
+		internal override string Describe() => $"guitexture {gameObject.name} \"{texture?.name}\" {new Rect(view.x + rect.x, view.y + rect.y, rect.width, rect.height)} alpha {color.a:0.##}";
 	}
 
 	public class GUIText : Component

@@ -55,7 +55,7 @@ public class ComponentTests
 	{
 		World.Start(1024, 768);
 		Engine.Step();
-		Assert.True(World.Shows("guitexture title(Clone) \"title\" 0,0 1024x576"));
+		Assert.True(World.Shows("guitexture title(Clone) \"title\" 0,96 1024x576"));
 		Assert.True(AdvertisementHandler.enabled);
 		Assert.Equal("BANNER HORIZONTAL BOTTOM CENTER_HORIZONTAL", AdvertisementHandler.banner);
 		var indicator = World.Find<GuiButtonRanking>("ranking(Clone)")._guiCreateUserObj.GetComponent<GUICreateUser>()._prefabIndicator;
