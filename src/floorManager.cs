@@ -126,7 +126,7 @@ public class floorManager : MonoBehaviour {
 			return	null;
 		}
 		int	nextIndex = index + next;
-		if ( nextIndex >= stepList.Count - 1 ) {
+		if ( nextIndex >= stepList.Count ) {
 			return	null;
 		}
 		return	stepList[ nextIndex ];
