@@ -65,7 +65,7 @@ public class GUIRanking : GUISkinBase {
 		if ( Input.touchCount > 0 ) {
 			Touch touch = Input.GetTouch (0);
 			if (touch.phase == TouchPhase.Began) {
-				Rect scrollRect = new Rect (_scrollView.x * cameraManager.scale.x + cameraManager.offset.x, _scrollView.y * cameraManager.scale.x + cameraManager.offset.y, _scrollView.width * cameraManager.scale.x, _scrollView.height * cameraManager.scale.y);
+				Rect scrollRect = new Rect (_scrollView.x * cameraManager.scale.x + cameraManager.offset.x, _scrollView.y * cameraManager.scale.y + cameraManager.offset.y, _scrollView.width * cameraManager.scale.x, _scrollView.height * cameraManager.scale.y);
 				Vector2 pos = touch.position;
 				pos.y = Screen.height - pos.y;
 				if ( OnRect (scrollRect, pos)) {
@@ -78,6 +78,8 @@ public class GUIRanking : GUISkinBase {
 			
 			if(Mathf.Abs(_touchVec.y) < 20 ){
 				_touchVec.y *= 0.5f;
+			} else {
+				_touchVec.y *= 0.9f;
 			}
 			
 			_scrollViewVec.y += _touchVec.y;
@@ -197,6 +199,9 @@ public class GUIRanking : GUISkinBase {
 		
 		_myRank = 0;
 		
+		if(_rankingJson == null){
+			return;
+		}
 		IList ranking = _rankingJson[rankingDataKey] as IList;
 			
 		rankText = string.Empty;
