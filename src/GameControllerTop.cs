@@ -42,7 +42,7 @@ public class GameControllerTop : GameControllerBase
 		
 		if (vercheck.error == null) {
 			Dictionary<string, object> json = Json.Deserialize(vercheck.text) as Dictionary<string, object>;
-			string ver = json["version"] as string;
+			string ver = json != null && json.ContainsKey("version") ? json["version"] as string : null;
 			Debug.Log ("ver:" + AppInfo.version);
 			Debug.Log ("new ver:" + ver);
 		}
