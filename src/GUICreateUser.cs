@@ -58,13 +58,16 @@ public class GUICreateUser : GUISkinBase {
 		
 		_inputText = GUI.TextField(new Rect(_textFieldPosX, _textFieldPosY, _textFieldWidth, _textFieldHeight), _inputText, _maxString);
 		
-		if (GUI.Button (new Rect(_buttonPosX, _buttonPosY, _buttonWidth, _buttonHeight), _texButtonOk)) {
+		if (GUI.Button (new Rect(_buttonPosX, _buttonPosY, _buttonWidth, _buttonHeight), _texButtonOk) && !_indicator) {
 			
 			StartCoroutine(SendCreateUserRequest(_inputText));
 		}
 		
 		if (GUI.Button (new Rect(_windowPosX+_windowWidth-_buttonCloseSize/1.5f, _windowPosY-_buttonCloseSize/2.5f, _buttonCloseSize, _buttonCloseSize), _texButtonClose)) {
 			
+			if(_indicator){
+				Destroy(_indicator);
+			}
 			Destroy(gameObject);
 			
 			GameControllerBase.ChangeInactiveTagObjects("Gui1", true);
@@ -97,6 +100,8 @@ public class GUICreateUser : GUISkinBase {
             	if( resultJson.TryGetValue("error", out errorStr) ){
 					string error = errorStr as string;
 					Debug.Log("error:"+error);
+					DialogManager dialog = new DialogManager ();
+					dialog.ShowSubmitDialog (error, null);
 					yield break;
 				}
 				else {
