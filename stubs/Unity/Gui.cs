@@ -98,10 +98,22 @@ namespace UnityEngine
 				return new Rect(c.x * Screen.width, c.y * Screen.height, c.width * Screen.width, c.height * Screen.height);
 			}
 		}
-		Rect rect => new Rect(transform.position.x * view.width + pixelInset.x, transform.position.y * view.height + pixelInset.y, pixelInset.width, pixelInset.height);
+		Rect rect
+		{
+			get
+			{
+				Rect v = view;
+				return new Rect(transform.position.x * v.width + pixelInset.x, transform.position.y * v.height + pixelInset.y, pixelInset.width, pixelInset.height);
+			}
+		}
 
 		public bool HitTest(Vector3 screenPosition) => rect.Contains(screenPosition);
-		internal override string Describe() => $"guitexture {gameObject.name} \"{texture?.name}\" {new Rect(view.x + rect.x, view.y + rect.y, rect.width, rect.height)} alpha {color.a:0.##}";
+
+		internal override string Describe()
+		{
+			Rect v = view, r = rect;
+			return $"guitexture {gameObject.name} \"{texture?.name}\" {new Rect(v.x + r.x, v.y + r.y, r.width, r.height)} alpha {color.a:0.##}";
+		}
 	}
 
 	public class GUIText : Component
