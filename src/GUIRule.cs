@@ -13,7 +13,7 @@ public class GUIRule : MonoBehaviour {
 	private int _buttonWidth = 110;
 	private int _buttonHeight = 110;
 	
-	private Vector2 _screenSize = new Vector3(GameControllerBase.screenWidth, GameControllerBase.screenHeight);
+	private Vector2 _screenSize = new Vector2(GameControllerBase.screenWidth, GameControllerBase.screenHeight);
 	
 	private GUIStyle _buttonStyle = new GUIStyle();
 	

@@ -4,7 +4,7 @@ public class NetworkIndicator : MonoBehaviour {
 	public	Texture2D	_texBackground = null;
 	public	Texture2D	_texIndicator = null;
 	Rect			_rectIndicator;
-	Vector2			_screenSize = new Vector3( GameControllerBase.screenWidth, GameControllerBase.screenHeight );
+	Vector2			_screenSize = new Vector2( GameControllerBase.screenWidth, GameControllerBase.screenHeight );
 	Rect			_rectScreen = new Rect( 0, 0, GameControllerBase.screenWidth, GameControllerBase.screenHeight );
 	Vector2			_pivotPoint = new Vector2( Screen.width / 2, Screen.height / 2 );
 	float			_angle = 0.0f;

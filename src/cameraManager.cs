@@ -12,7 +12,7 @@ public class	cameraManager : MonoBehaviour {
 	}
 	
 	void	setAspect( float width, float height ) {
-		Camera	camera = gameObject.GetComponent< Camera >() as Camera;
+		Camera	camera = gameObject.GetComponent< Camera >();
 
 		// 画面比を取得.
 		float	screen_ratio = height / width;

@@ -149,7 +149,7 @@ public class player : MonoBehaviour {
 		// Y位置移動.
 		if ( _nextStepObj != null ) {
 			Vector3		moveTo = _onStepObj.transform.position;
-			StepBase	nextStepBase = _nextStepObj.GetComponent< StepBase >() as StepBase;
+			StepBase	nextStepBase = _nextStepObj.GetComponent< StepBase >();
 			moveTo.y = nextStepBase.height;
 			iTween.MoveUpdate( gameObject, iTween.Hash( "position", moveTo, "time", 0.1f ) );
 		}
@@ -167,7 +167,7 @@ public class player : MonoBehaviour {
 			return;
 		}
 		_nextStepObj = nextStepObj;
-		StepBase			nextStepBase = _nextStepObj.GetComponent<StepBase>() as StepBase;
+		StepBase			nextStepBase = _nextStepObj.GetComponent<StepBase>();
 			
 		// 移動
 		float	jumpHeight = nextStepBase.height - transform.position.y;	// ステップ上昇値.
@@ -224,7 +224,7 @@ public class player : MonoBehaviour {
 			_state = STATE.IDLE;
 			return;
 		}
-		_nextStepObj = floorManager.stepList[ floorManager.stepList.IndexOf( nextStepObj ) ];
+		_nextStepObj = nextStepObj;
 		_state = STATE.DAMAGE;
 	}
 		
