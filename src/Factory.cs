@@ -27,8 +27,7 @@ public class Factory : MonoBehaviour
 	
 	private float getOffsetTextureScroll( float gameSpeed )
 	{
-		int _textureWidth		= _matFloor.GetTexture( "_MainTex" ).width;
-		float roadLength		= 46.85f / _textureWidth;
+		float roadLength		= 46.85f / _matFloor.GetTexture( "_MainTex" ).width;
 
 		return roadLength * gameSpeed;
 	}

@@ -5,9 +5,7 @@ public class	cameraManager : MonoBehaviour {
 	static	public	Vector2		offset;
 	// Use this for initialization
 	private void	Awake () {
-		float	setWidth = GameControllerBase.screenWidth;
-		float	setHeight = GameControllerBase.screenHeight;
-		setAspect( setWidth, setHeight );
+		setAspect( GameControllerBase.screenWidth, GameControllerBase.screenHeight );
 		Destroy( this );
 	}
 	

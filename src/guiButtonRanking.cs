@@ -49,10 +49,10 @@ public class GuiButtonRanking : GUIButtonBase {
 		AdvertisementHandler.HideAds();
 
 		// 広告非表示.
-		GameObject	WebView = GameObject.Find("WebViewObject");
-		if(WebView){
-		WebViewObject	G=WebView.GetComponent<WebViewObject>();
-		G.SetVisibility(false);
+		GameObject	webViewObj = GameObject.Find("WebViewObject");
+		if(webViewObj){
+		WebViewObject	webView=webViewObj.GetComponent<WebViewObject>();
+		webView.SetVisibility(false);
 		}
 	}
 }
