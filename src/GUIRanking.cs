@@ -131,7 +131,7 @@ public class GUIRanking : GUISkinBase {
 		GUI.Label(_ractScore, _scoreText, "scoreText");
 		
 		if(_myRank > 0){
-			GUI.DrawTexture(new Rect(20, (_myRank-1) * 56 + 7, 75, 36), _texMine);
+			GUI.DrawTexture(new Rect(20, (_myRank-1) * _fontSize + 7, 75, 36), _texMine);
 		}
 		
 		GUI.EndScrollView();

@@ -181,7 +181,7 @@ public class player : MonoBehaviour {
 		float	animationLength = animation[ anmName ].length;
 		animation[ anmName ].speed= Application.targetFrameRate * animationLength
 						/ ( Application.targetFrameRate * time );
-		iTween.MoveBy( gameObject, iTween.Hash( "z", 5f * jumpLength,
+		iTween.MoveBy( gameObject, iTween.Hash( "z", floorManager.STEP_SPAN * jumpLength,
 						"time", time, "easetype", iTween.EaseType.easeInOutQuad,
 						"oncomplete", "JumpEnd", "oncompletetarget", gameObject ) );	// 前方へのジャンプ.
 		iTween.MoveAdd( gameObject, iTween.Hash( "y", jumpHeight, "time", time, "easetype", iTween.EaseType.linear ) );	// 上昇.
