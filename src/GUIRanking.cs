@@ -35,11 +35,11 @@ public class GUIRanking : GUISkinBase {
 	private Rect _rectHiscore = new Rect(70,315,235,45);
 	private Rect _scrollView = new Rect(325, 135, 875, 542);
 	private Rect _scrollViewInner = new Rect(0, 0, 620, 0);
-	private Rect _ractRanking = new Rect(100, 0, 400, 0);
-	private Rect _ractScore = new Rect(500, 0, 330, 0);
-	private Rect _racTabLeft = new Rect(465, 53, 265, 82);
-	private Rect _racTabCenter = new Rect(700, 53, 265, 82);
-	private Rect _racTabRight = new Rect(925, 53, 265, 82);
+	private Rect _rectRanking = new Rect(100, 0, 400, 0);
+	private Rect _rectScore = new Rect(500, 0, 330, 0);
+	private Rect _rectTabLeft = new Rect(465, 53, 265, 82);
+	private Rect _rectTabCenter = new Rect(700, 53, 265, 82);
+	private Rect _rectTabRight = new Rect(925, 53, 265, 82);
 	
 	private Dictionary<string, object> _rankingJson;
 	
@@ -124,11 +124,11 @@ public class GUIRanking : GUISkinBase {
 		_scrollViewInner.height = _fontSize * _rankingNum;
 		_scrollViewVec = GUI.BeginScrollView(_scrollView, _scrollViewVec, _scrollViewInner, false, false);
 		
-		_ractRanking.height = _fontSize * _rankingNum;
-		_ractScore.height = _ractRanking.height;
+		_rectRanking.height = _fontSize * _rankingNum;
+		_rectScore.height = _rectRanking.height;
 		
-		GUI.Label(_ractRanking, _rankText, "scoreName");
-		GUI.Label(_ractScore, _scoreText, "scoreText");
+		GUI.Label(_rectRanking, _rankText, "scoreName");
+		GUI.Label(_rectScore, _scoreText, "scoreText");
 		
 		if(_myRank > 0){
 			GUI.DrawTexture(new Rect(20, (_myRank-1) * _fontSize + 7, 75, 36), _texMine);
@@ -242,7 +242,7 @@ public class GUIRanking : GUISkinBase {
 		
 		switch(_state){
 		case STATE.HISCORE:
-			if(GUI.Button(_racTabRight, "Ranking", "tabOff")){
+			if(GUI.Button(_rectTabRight, "Ranking", "tabOff")){
 				setRankingText(KEY_RANKING_DATA_AROUND, ref _rankText, ref _scoreText);
 				
 				if(_seTouch) {
@@ -250,7 +250,7 @@ public class GUIRanking : GUISkinBase {
 				}
 			}
 			
-			if(GUI.Button(_racTabCenter, "Weekly", "tabOff")){
+			if(GUI.Button(_rectTabCenter, "Weekly", "tabOff")){
 				setRankingText(KEY_RANKING_DATA_WEEKLY, ref _rankText, ref _scoreText);
 				
 				if(_seTouch) {
@@ -258,10 +258,10 @@ public class GUIRanking : GUISkinBase {
 				}
 			}
 			
-			GUI.Button(_racTabLeft, "HiScore", "tabOn");
+			GUI.Button(_rectTabLeft, "HiScore", "tabOn");
 			break;
 		case STATE.WEEKLY:
-			if(GUI.Button(_racTabRight, "Ranking", "tabOff")){
+			if(GUI.Button(_rectTabRight, "Ranking", "tabOff")){
 				setRankingText(KEY_RANKING_DATA_AROUND, ref _rankText, ref _scoreText);
 				
 				if(_seTouch) {
@@ -269,7 +269,7 @@ public class GUIRanking : GUISkinBase {
 				}
 			}
 			
-			if(GUI.Button(_racTabLeft, "HiScore", "tabOff")){
+			if(GUI.Button(_rectTabLeft, "HiScore", "tabOff")){
 				setRankingText(KEY_RANKING_DATA_HI, ref _rankText, ref _scoreText);
 				
 				if(_seTouch) {
@@ -277,11 +277,11 @@ public class GUIRanking : GUISkinBase {
 				}
 			}
 			
-			GUI.Button(_racTabCenter, "Weekly", "tabOn");
+			GUI.Button(_rectTabCenter, "Weekly", "tabOn");
 			break;
 		case STATE.RANKING:
 			
-			if(GUI.Button(_racTabLeft, "HiScore", "tabOff")){
+			if(GUI.Button(_rectTabLeft, "HiScore", "tabOff")){
 				setRankingText(KEY_RANKING_DATA_HI, ref _rankText, ref _scoreText);
 				
 				if(_seTouch) {
@@ -289,7 +289,7 @@ public class GUIRanking : GUISkinBase {
 				}
 			}
 			
-			if(GUI.Button(_racTabCenter, "Weekly", "tabOff")){
+			if(GUI.Button(_rectTabCenter, "Weekly", "tabOff")){
 				setRankingText(KEY_RANKING_DATA_WEEKLY, ref _rankText, ref _scoreText);
 				
 				if(_seTouch) {
@@ -297,7 +297,7 @@ public class GUIRanking : GUISkinBase {
 				}
 			}
 			
-			GUI.Button(_racTabRight, "Ranking", "tabOn");
+			GUI.Button(_rectTabRight, "Ranking", "tabOn");
 			break;
 		}
 	}

@@ -20,7 +20,7 @@ public class GUIScore : GUISkinBase {
 	private Rect _rectScoreTex;
 	
 	private bool _isHiscore;
-	private bool _onFase;
+	private bool _onFade;
 	private bool _isUserCheck;
 	
 	private float _alpha;
@@ -100,8 +100,8 @@ public class GUIScore : GUISkinBase {
 				}
 			}
 			
-			if(!_onFase){
-				_onFase = true;
+			if(!_onFade){
+				_onFade = true;
 				iTween.ValueTo(
 					gameObject,
 					iTween.Hash(
@@ -144,8 +144,8 @@ public class GUIScore : GUISkinBase {
 				}
 			}
 			
-			if(!_onFase){
-				_onFase = true;
+			if(!_onFade){
+				_onFade = true;
 				iTween.ValueTo(
 					gameObject,
 					iTween.Hash(
@@ -158,7 +158,7 @@ public class GUIScore : GUISkinBase {
 			}
 		}
 		
-		if(_onFase){
+		if(_onFade){
 			GUI.color = new Color(0f, 0f, 0f, _alpha);
 			GUI.DrawTexture(new Rect(-10, -10, GameControllerBase.screenWidth+10, GameControllerBase.screenHeight+10), _texFade);
 		}

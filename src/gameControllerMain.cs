@@ -53,7 +53,7 @@ public class gameControllerMain : GameControllerBase
 		public float addSpeed;
 		public float rateHole;
 		public float rateHurdle;
-		public float changeDictance;
+		public float changeDistance;
 
 		public GAME_LEVEL(float startSpeed, float addSpeed, float rateHole, float rateHurdle, float distance = 100)
 		{
@@ -61,12 +61,12 @@ public class gameControllerMain : GameControllerBase
 			this.addSpeed = addSpeed;
 			this.rateHole = rateHole;
 			this.rateHurdle = rateHurdle;
-			this.changeDictance = distance;
+			this.changeDistance = distance;
 		}
 	}
 	
 	/// <summary>
-	/// Level 0 is used at the start. A row is left once the score passes its changeDictance times
+	/// Level 0 is used at the start. A row is left once the score passes its changeDistance times
 	/// 100; the last row's index caps _level.
 	/// </summary>
 	public readonly GAME_LEVEL[] gameLevel =
@@ -272,7 +272,7 @@ public class gameControllerMain : GameControllerBase
 	{
 		// With level 0's distance of 100, the level steps up once the score passes 10000, which
 		// means a distance above 100.
-		if (gameLevel[_level].changeDictance * 100f < _score && gameLevel.Length-1 > _level)
+		if (gameLevel[_level].changeDistance * 100f < _score && gameLevel.Length-1 > _level)
 		{
 			_level++;
 			_floorManager.rateHole = gameLevel[_level].rateHole;

@@ -44,7 +44,7 @@ public class player : MonoBehaviour {
 	}
 	
 	private GameObject	_nextStepObj;
-	public	GameObject	nestStep{
+	public	GameObject	nextStep{
 		get{
 			return	_nextStepObj;
 		}
