@@ -1,4 +1,4 @@
-// The rules the jobs rest on: switching tagged objects off and on, and laying and scrolling the floor.
+// The rules that play rests on: switching tagged objects off and on, and laying and scrolling the floor.
 using UnityEngine;
 using Xunit;
 

@@ -1,4 +1,4 @@
-// The title screen's jobs, through the scenes as the example builds them.
+// The title screen, through the scenes as the example builds them.
 using UnityEngine;
 using Xunit;
 
